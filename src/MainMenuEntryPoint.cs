@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class MainMenuEntryPoint: MonoBehaviour{
+    public void Start()
+    {
+
+    }
+}

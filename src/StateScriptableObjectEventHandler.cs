@@ -1,0 +1,5 @@
+using EventSystem;
+
+public class StateScriptableObjectEventHandler : EventDispatcher
+{
+}

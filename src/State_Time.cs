@@ -1,0 +1,6 @@
+using UnityEngine;
+   
+public class State_Time :  TimeOdisseyState{
+   public State_Time(){}
+
+}

@@ -1,0 +1,6 @@
+using System.Xml.Serialization;
+
+[XmlRoot("SubGame")]
+public class SubGameDef : StateScriptableObjectDef
+{
+}

@@ -1,0 +1,9 @@
+public class SubGameLogic : StateScriptableObjectLogic
+{
+    protected SubGame _parentSubGame;
+
+    public SubGameLogic(SubGame parent)
+    {
+        _parentSubGame = parent;      
+    }
+}

@@ -1,0 +1,5 @@
+using XMLScript;
+
+public class SubGameState : StateScriptableObjectState
+{
+}
