@@ -106,7 +106,7 @@ public class Dialogue : Process {
             gui3DScale9.CreateFromImage("Textures/hudDialogueBaloon", new Rect(50, 50, 156, 156));
 
             gui3DScale9.BorderFactor = .08f;
-            GameObject txtGO = Instantiate(Resources.Load("Templates/BaloonText")) as GameObject;
+            GameObject txtGO = GameObject.Instantiate(Resources.Load("Templates/BaloonText")) as GameObject;
 
             txtGO.GetComponent<TextMesh>().text = str;
             BoxCollider bc = txtGO.AddComponent<BoxCollider>();

@@ -10,7 +10,7 @@ public class StateItemDeleted : StateScriptableObjectState {
 		GameObject go = GameObject.Find(Parent.Def.ID);
 		
 		if(go != null) {
-			Destroy(go);
+			GameObject.Destroy(go);
 		}
 	}
 }

@@ -1,0 +1,6 @@
+/*
+ * GUI element that only groups other gadgets.
+ */
+public interface IGUIContainer : IGUIGadget
+{
+}
