@@ -37,11 +37,11 @@ public class Dialogue : Process {
         }
         if (Input.GetKeyDown(KeyCode.Return) || Input.GetKeyDown(KeyCode.Space)) {
             if (_time > 0.3f) {
-                if (!RunScript(def.Phrases[_count].Text)) {
+                _count++;
+                if (_count < def.Phrases.Count && !RunScript(def.Phrases[_count].Text)) {
                     CreateBaloon(def.Phrases[_count]);
                 }
                 _time = 0;
-                _count++;
                 return;
             }
         }

@@ -24,7 +24,7 @@ public class State_SpaceToTime :  TimeOdisseyState{
         
         _timeMap = GameObject.Find("TimeMap");
         _timeMap.transform.localPosition = originalTimeLinePosition - Vector3.forward * ((float)currentTimeLineIndex * 105f);
-       _timeMap.transform.localRotation = Quaternion.Euler (0, 0, (float)GetAngle(GetTime()));
+       _timeMap.transform.localRotation = Quaternion.Euler (0, 0, (float)GetAngle(lastTimeID));
         UpdateTimeMapPosition();
 
         GameObject[] objects = GameObject.FindGameObjectsWithTag("Station");

@@ -82,6 +82,7 @@ namespace UnityEngine
             Input.prevButtons = Input.buttons; Input.buttons = new HashSet<int>(nextButtons);
             Input.mousePosition = nextMouse;
             typed = nextTyped; nextTyped = "";
+            if (Input.GetKeyDown(KeyCode.Return)) typed += "\n";
             GUIUtility.lastId = 0;
 
             var behaviours = new List<MonoBehaviour>();
