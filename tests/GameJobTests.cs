@@ -343,5 +343,11 @@ public class GameJobTests
         TestGame.Play("right x300");
         Assert.InRange(TimeOdisseyState._speed, 1, 80);
         Assert.IsType<State_Space>(Current);
+        // Talked to, he sends the player on to A9, whence time travel goes on.
+        Act("right x2500", "PARLA");
+        Assert.Equal("Non e' logico essere qui oggi", TestGame.Said());
+        Assert.Equal("A9", TestGame.StateOf("Main"));
+        TestGame.Play("x90", "right x560", "x30");
+        Assert.Equal("A10", TestGame.StateOf("Main"));
     }
 }
