@@ -19,6 +19,10 @@ public class AccessibilityFocus {
 	
 	public void RemoveElement(IAccessibilityFocusableElement element){
 		_elements.Remove(element);
+		if (_currentElement != null && _currentElement == element) {
+			_currentElement.IsCurrent = false;
+			_currentElement = null;
+		}
 	}
 	
 	public int GetElementsCount(){

@@ -5,6 +5,7 @@ using MVCScript;
 public class AccessibleScript : ScriptInstance, IAccessibilityFocusableElement
 {
 	protected bool _Added = false;
+	protected bool _addOnEnable = false;
 	public bool AddToFocusManagerOnStart = true;
 	protected bool _isCurrent = false;
 	protected bool _enabledUpdate = true;
@@ -29,8 +30,15 @@ public class AccessibleScript : ScriptInstance, IAccessibilityFocusableElement
 		AddToFocusManager();
 	}
 
+	public virtual void OnEnable()
+	{
+		if (_addOnEnable)
+			AddToFocusManager();
+	}
+
 	public virtual void OnDisable()
 	{
+		_addOnEnable = _Added;
 		RemoveFromFocusManager();
     }
 

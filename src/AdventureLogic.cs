@@ -116,6 +116,7 @@ public class AdventureLogic : Process, IService
         {
             ApplicationManager.Stop(el);
         }
+        ActiveScriptableElements.Clear();
 
         IScriptManager scriptManager = ApplicationManager.Services.Get<IScriptManager>() as IScriptManager;    
         scriptManager.ClearAll();

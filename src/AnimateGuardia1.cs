@@ -185,7 +185,7 @@ public class AnimateGuardia1 : MonoBehaviour
 		            state.speed = 0.2f;
 				}
 				
-				if (_moveTime < 0.0f)
+				if (_moveTime <= 0.0f)
 				{
 					gameObject.animation.CrossFade("weapon");
 				}

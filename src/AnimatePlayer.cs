@@ -175,7 +175,7 @@ public class AnimatePlayer : MonoBehaviour {
 			if (_tireFactor > 100) {
 				if (_animationState != -100) {
 					animation.CrossFade("tired"); 
-					_animationState = 0;
+					_animationState = -100;
 				}
 				_tireFactor-=70*Time.deltaTime;
 			}

@@ -149,7 +149,7 @@ public class CommonUtils
         str = str.Replace("&oacute;", "ó");
         str = str.Replace("&ensp;", "\u2002");
         str = str.Replace("&emsp;", "\u2003");
-        str = str.Replace("&apos;", "´");
+        str = str.Replace("&apos;", "'");
         str = str.Replace("&br;", "\n\r");
         return str;
     }

@@ -85,7 +85,8 @@ public class Dialogue : Process {
 
                 string line = scriptLine.Replace(";", string.Empty);
                 line = line.Trim();
-                ScriptManager.Locator.GetMethod(line).Call();
+                ScriptMethodInstance method = ScriptManager.Locator.GetMethod(line);
+                if (method != null) method.Call();
                 ret = true;
             }
 

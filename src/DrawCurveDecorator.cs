@@ -23,7 +23,7 @@ public class DrawCurveDecorator : MonoBehaviour
 		{
 			Drawing.DrawBezierLine(v,
 			                       v+Vector2.right*70.0f,
-			                       w + Vector2.right*Mathf.Cos(i*90)*(1 + a) + Vector2.up*Mathf.Sin(i*90)*(1+a), 
+			                       w + Vector2.right*Mathf.Cos(i*90*Mathf.Deg2Rad)*(1 + a) + Vector2.up*Mathf.Sin(i*90*Mathf.Deg2Rad)*(1+a), 
 			                       w-Vector2.right*70.0f, Color.black, 0.5f*(a+1), true, 20);		
 		}
 	}

@@ -75,7 +75,7 @@ public class Element2D : EventDispatcher, IElement2D, ISerializableElement
 	{
 		try
 		{
-			foreach(IElement2D element in _Elements) element.Update();
+			foreach(IElement2D element in _Elements.ToArray()) element.Update();
 		}
 		catch(Exception){}
 	}

@@ -35,7 +35,7 @@ public class GUI3DText : GUI3DGadget, IGUIGadget, IGUIText
 
     public string FontName {
     	get { return _fontName; }
-    	set { _fontName = value; }
+    	set { _fontName = value; _textMesh.font = Resources.Load(_fontName) as Font; _meshRenderer.material.mainTexture = _textMesh.font.material.mainTexture; }
     }
 
     public string Align {

@@ -33,7 +33,7 @@ public class GUI3DTextComposed : GUI3DGadget, IGUIGadget, IGUIText, IGUITextComp
 
     public string FontName {
     	get { return _fontName; }
-    	set { _fontName = value; }
+    	set { _fontName = value; UpdateText(); }
     }
 
     public string Align {
@@ -55,6 +55,11 @@ public class GUI3DTextComposed : GUI3DGadget, IGUIGadget, IGUIText, IGUITextComp
     {
         IGameObjectFactory jGameObjectFactory = ApplicationManager.Services.Get<IGameObjectFactory>() as IGameObjectFactory;
 
+        // the characters and place holders of an earlier text go
+        for(int i = _gameObject.transform.childCount - 1; i >= 0; i--){
+            Object.Destroy(_gameObject.transform.GetChild(i).gameObject);
+        }
+        PlaceHolders.Clear();
         Font jFont = Resources.Load(_fontName) as Font;
         Material jMaterial = new Material(Shader.Find("GUI/Text Shader no ztest"));
 

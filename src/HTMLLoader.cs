@@ -11,7 +11,7 @@ public class HTMLLoader : IService, IDataLoader {
 	}
 	
 	public T Load<T>(string filePath) {
-		FileStream URL = new FileStream( filePath, FileMode.Open);
+		using(FileStream URL = new FileStream( filePath, FileMode.Open)) {
     	XmlSerializer serializer = new XmlSerializer(typeof(T));
     	
     	object result = serializer.Deserialize(URL);
@@ -19,5 +19,6 @@ public class HTMLLoader : IService, IDataLoader {
     	URL.Close();
     	
     	return (T)result;
+		}
 	}
 }

@@ -7,7 +7,7 @@ public class Intro3_StationRotate : MonoBehaviour
 	protected bool[] _explosionFlags = new bool[14];
 	protected float _explosionTime = 0.3f;
 	
-	protected static float speed = 1.0f;
+	protected float speed = 1.0f;
 	
 	
 	void Start () 
@@ -74,7 +74,7 @@ public class Intro3_StationRotate : MonoBehaviour
 		   if(_timer > _explosionTime+4.6f ) 
 		      Explosion(12,"100");
 		   
-		   if(_timer > _explosionTime+7.8f ) 
+		   if(_timer > _explosionTime+4.8f ) 
 		      Explosion(13,"100");
 		}
 		

@@ -77,9 +77,9 @@ public class PlaneMesh {
 					// Pos is relative to the origin
 					_vertexPosition[id] = new Vector3(x*size+Center.x, -y*size+Center.y, GetHeight(x,y)*size);
 					// UV maps the entire texture
-					_vertexUVcoords[id] = new Vector2( x * vertexSize.x*size, y * vertexSize.y*size );
-					// Normal points straight up
-					_vertexNormal[id] = Vector3.up;
+					_vertexUVcoords[id] = new Vector2( x * vertexSize.x, y * vertexSize.y );
+					// Normal points out of the x-y plane, towards a camera looking along +z
+					_vertexNormal[id] = Vector3.back;
 				}
 			}
 		}

@@ -53,7 +53,7 @@ public class PlayerState {
             if(TimeOdissey.Self.timeLineTree.TimeLinesActive[tlid]==false){continue;}
             TimeLineActiveSums+=tlid+",";
         }
-        toRet.ActiveTimeLines= TimeLineActiveSums.Substring(0,TimeLineActiveSums.Length-1);
+        toRet.ActiveTimeLines= TimeLineActiveSums.TrimEnd(',');
         toRet.CurrentTimeLineState=State_SpaceToTime.currentStateID;
 
         
@@ -66,7 +66,7 @@ public class PlayerState {
             string currentState=AdventureLogic.Self.GetStateIDOfElement(guidID );
             elementStatesSum+=guidID+":"+currentState +",";
         }
-        toRet.CurrentAdventureElementsState=elementStatesSum.Substring(0,elementStatesSum.Length-1);
+        toRet.CurrentAdventureElementsState=elementStatesSum.TrimEnd(',');
         Vector3 euler=State_Space.LAST_STARBASE_ROTATION.eulerAngles;
         toRet.LastStationRotation=string.Empty+euler.z;
 

@@ -35,7 +35,7 @@ public class SceneItem: SubGameElement {
         }
 
         if (AdventureLogic.Self.Def.ByID[this.Def.ID].ActiveOnParentStateString == "*" ||
-            AdventureLogic.Self.Def.ByID[this.Def.ID].ActiveOnParentStateString.Contains(State_SpaceToTime.currentStateID)
+            Array.IndexOf(AdventureLogic.Self.Def.ByID[this.Def.ID].ActiveOnParentStateString.Split(','), State_SpaceToTime.currentStateID) >= 0
             ) {
             Active = true;
         } else {

@@ -121,6 +121,7 @@ public class SceneItemScript : MonoBehaviour {
     }
 
     public void HideItemActive() {
+        _acessibilityAdded = false;
         if (_thisItemGameObject == null) {
             return;
         }
@@ -144,7 +145,7 @@ public class SceneItemScript : MonoBehaviour {
                 for (int i = 0; i < 4; i++) {
                     Drawing.DrawBezierLine(center,
                         center + (Vector2.right * 70),
-                        dest + Vector2.right * Mathf.Cos(i * 90) * (1 + s) + Vector2.up * Mathf.Sin(i * 90) * (1 + s),
+                        dest + Vector2.right * Mathf.Cos(i * 90 * Mathf.Deg2Rad) * (1 + s) + Vector2.up * Mathf.Sin(i * 90 * Mathf.Deg2Rad) * (1 + s),
                         dest - Vector2.right * 70,
                     Color.black,
                         0.5f * (s + 1), true, 20);
@@ -154,5 +155,6 @@ public class SceneItemScript : MonoBehaviour {
     }
     private void OnDisable() {
         if (_thisItemGameObject != null) Destroy(_thisItemGameObject);
+        _acessibilityAdded = false;
     }
 }

@@ -33,7 +33,7 @@ public class Sprite : Element2D {
 		set
 		{
 			_MainTexture = value;
-			_Size = new Vector2(_MainTexture.width, _MainTexture.height);
+			if(_MainTexture != null) _Size = new Vector2(_MainTexture.width, _MainTexture.height);
 			UpdateRectangle();
 		}
 	}

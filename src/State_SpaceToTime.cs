@@ -141,7 +141,7 @@ public class State_SpaceToTime :  TimeOdisseyState{
                 TimeOdisseyState._speed = -400f;
             }
 
-            if (Input.GetKey(KeyCode.LeftArrow) && !TimeOdissey.Self.timeLineTree.HasNextButNotInSameTimeLine(GetStateID()))
+            if (Input.GetKey(KeyCode.LeftArrow) && TimeOdissey.Self.timeLineTree.HasNextButNotInSameTimeLine(GetStateID()))
             {
                 Debug.Log("HAS NEXT BUT NOT IN SAME TIME LINE");
                 for (int i = 1; i < 4; i++)
@@ -178,7 +178,7 @@ public class State_SpaceToTime :  TimeOdisseyState{
 
     public int GetTime()
     {
-        int newTime = -((int)((_timeMap.transform.rotation.eulerAngles.z + 3) / (360 / 24.0)) - (24 - 1));
+        int newTime = -((int)((_timeMap.transform.rotation.eulerAngles.z + 3) % 360 / (360 / 24.0)) - (24 - 1));
         if (newTime != _lastTime)
         {
             GameObject.Find("TimeText").GetComponent<TextMesh>().text = ""+(newTime+1);

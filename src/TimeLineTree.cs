@@ -146,7 +146,7 @@ public class TimeLineTree : LogicElement
 		
 		TimeLineNode node = ByID[nodeID];
 		
-		if(!node.Next[0].StateDef.ID.Contains(TimeID)) return false; 
+		if(node.Next[0].StateDef.ID.Contains(TimeID)) return false; 
 	 
 		return true;
 	}

@@ -1,5 +1,6 @@
 using UnityEngine;
 using System;
+using System.Globalization;
 using System.Xml.Serialization;
 using MVCScript;
 
@@ -48,12 +49,12 @@ public class ViewItem : ViewElement, IScriptable {
 	protected Vector3 GetVector3(string str)
 	{
 		string[] cords = str.Split(',');
-		return new Vector3(float.Parse(cords[0]),float.Parse(cords[1]),float.Parse(cords[2]));
+		return new Vector3(float.Parse(cords[0],CultureInfo.InvariantCulture),float.Parse(cords[1],CultureInfo.InvariantCulture),float.Parse(cords[2],CultureInfo.InvariantCulture));
 	}
 	protected Quaternion GetQuaternion(string str)
 	{
 		string[] cords = str.Split(',');
-		return Quaternion.Euler(float.Parse(cords[0]),float.Parse(cords[1]),float.Parse(cords[2]));
+		return Quaternion.Euler(float.Parse(cords[0],CultureInfo.InvariantCulture),float.Parse(cords[1],CultureInfo.InvariantCulture),float.Parse(cords[2],CultureInfo.InvariantCulture));
 	}
 	
 	public Color GetColor(string hexColor)

@@ -109,6 +109,8 @@ public class ViewSubGameInventory : ViewElement
     public override void Destroy()
     {
         base.Destroy();
+        LogicInventory.OnPush -= hOnPush;
+        LogicInventory.OnPop -= hOnPop;
         container.Destroy();
     }
 }

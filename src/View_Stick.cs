@@ -161,7 +161,7 @@ public class View_Stick : Sprite
     }
     protected override void OnMouseUp()
     {
-        _Pressed = true;
+        _Pressed = false;
     }
 
     /// <summary>

@@ -78,10 +78,10 @@ public class View_VerticalBar : Sprite
         if (_BallPressing)
         {
             FocusManager.Self.SetFocus(FocusTarget);
-            // The screen y is flipped to a top-down value and _WorldMatrix.m03 is subtracted. For
-            // example, a screen height of 600, a cursor y of 400 and m03=50 give 150 before
+            // The screen y is flipped to a top-down value and _WorldMatrix.m13 is subtracted. For
+            // example, a screen height of 600, a cursor y of 400 and m13=50 give 150 before
             // clamping.
-            _ScBall.Y = Screen.height - Input.mousePosition.y - _WorldMatrix.m03;
+            _ScBall.Y = Screen.height - Input.mousePosition.y - _WorldMatrix.m13;
             BallClamp();
             if (!Input.GetMouseButton(0))
             {

@@ -61,7 +61,7 @@ public class ParamsGroup {
 			string[] paramsStrList = csv.Split(';');
 			foreach (string paramStr in paramsStrList) {			
 				if(paramStr.Trim()==string.Empty)continue;				
-				string[] splitted = paramStr.Replace(";","").Split('=');
+				string[] splitted = paramStr.Replace(";","").Split(new char[]{'='}, 2);
 				string key = splitted[0].ToLower();
 				string val = splitted[1];
 				ParamItem paramItem = new ParamItem();

@@ -83,6 +83,10 @@ public class GameJobTests
         TimeOdissey.Self.ChangeMainState("A5");
         TestGame.Play("right x560");
         Assert.IsType<State_TimeDX>(Current);
+        Quaternion turned = Go("TimeMap").transform.localRotation;
+        Go("TimeMap").transform.localRotation = Quaternion.Euler(0, 0, State_SpaceToTime.GetAngle(23));
+        Assert.Equal(23, ((State_SpaceToTime)Current).GetTime());   // the map's last hour
+        Go("TimeMap").transform.localRotation = turned;
         float map = Go("TimeMap").transform.rotation.eulerAngles.z;
         string shown = Go("TimeText").GetComponent<TextMesh>().text;
         TestGame.Play("right x45");
@@ -102,6 +106,13 @@ public class GameJobTests
         TestGame.Play("right up x570", "x10");
         Assert.IsType<State_Space>(Current);
         Assert.StartsWith("B", TestGame.StateOf("Main"));
+
+        // Left from B5 runs back along B and joins A at A4.
+        TestGame.NewGame();
+        TimeOdissey.Self.ActivateTimeLine("B");
+        TimeOdissey.Self.ChangeMainState("B5");
+        TestGame.Play("left x600", "x60");
+        Assert.Equal("A4", TestGame.StateOf("Main"));
     }
 
     [Fact]

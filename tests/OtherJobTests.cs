@@ -124,6 +124,12 @@ public class OtherJobTests
         TestGame.Play("type:hello", "return", "x2");   // Return types a newline: the text is entered
         Assert.True(entered);
         Assert.Equal("hello", input.InputString);
+
+        int focusable = AccessibilityManager.Self.GetElementsCount();   // switched off and on, it is focusable again
+        standard.enabled = false;
+        Assert.Equal(focusable - 1, AccessibilityManager.Self.GetElementsCount());
+        standard.enabled = true;
+        Assert.Equal(focusable, AccessibilityManager.Self.GetElementsCount());
     }
 
     static GameObject Obj(string name, Transform parent = null, params Type[] components)
@@ -209,6 +215,9 @@ public class OtherJobTests
         Assert.Equal(0.5f, bar.GetValue());
         TestGame.Play("@510,453 mouse0 x10", "@510,453");            // the + button steps it
         Assert.Equal(0.525f, bar.GetValue(), 4);
+        var vbar = new View_VerticalBar(400) { X = 800, Y = 200 };   // and a vertical one, half way down
+        TestGame.Play("@820,566 mouse0", "@820,368 mouse0 x2", "@820,368");
+        Assert.Equal(0.5f, vbar.GetValue());
 
         new View_PCBar { X = 600, Y = 100 };
         Camera.main.fov = 80;
@@ -257,7 +266,7 @@ public class OtherJobTests
         Directory.CreateDirectory(folder);
         File.WriteAllText(Path.Combine(folder, "Params.xml"), "<Parameters><ParamsGroup ID=\"ByUD\">" +
             "<ParamItem ID=\"color\">red</ParamItem><ParamItem ID=\"size\">12</ParamItem></ParamsGroup></Parameters>");
-        File.WriteAllText(Path.Combine(folder, "View.xml"), "<TestView ID=\"btn\" Params=\"label=[color] button;size=20\"><Script>" +
+        File.WriteAllText(Path.Combine(folder, "View.xml"), "<TestView ID=\"btn\" Position=\"0.5,1,2\" Params=\"label=[color] button;size=20\"><Script>" +
             "<Event Name=\"MouseUp\" Handler=\"[this>Parent>Log].Add(up);[parent>Log].Add(again);[$EventManager].WriteEvent(btn,Clicked)\" />" +
             "<Behaviour Name=\"StandardButtonScript\" Params=\"Speed=3;Mode=fast\" /></Script></TestView>");
         TestView view;
@@ -271,7 +280,11 @@ public class OtherJobTests
         finally { Engine.ResourcesFolder = resources; }
 
         view.Go = new GameObject { name = "btn" };
-        view.Initialize();
+        var culture = System.Globalization.CultureInfo.CurrentCulture;
+        System.Globalization.CultureInfo.CurrentCulture = new System.Globalization.CultureInfo("it-IT");   // a decimal comma
+        try { view.Initialize(); }
+        finally { System.Globalization.CultureInfo.CurrentCulture = culture; }
+        Assert.Equal(new Vector3(0.5f, 1, 2), view.Position);
         view.InitializeBehaviours();
         TestGame.Play("x1");
         var button = view.Go.GetComponent<StandardButtonScript>();
@@ -320,6 +333,11 @@ public class OtherJobTests
         Assert.Equal(new[] { "_a", "_b", "#x" }, Enumerable.Range(0, composedText.GameObject.transform.childCount)
             .Select(i => composedText.GameObject.transform.GetChild(i).name));
         Assert.Same(composedText.GameObject.transform.GetChild(2).gameObject, composedText.PlaceHolders["#x"]);
+        composedText.Text = "c";                            // a new text takes the old one's place
+        TestGame.Play("x1");
+        Assert.Equal("_c", composedText.GameObject.transform.GetChild(0).name);
+        Assert.Equal(1, composedText.GameObject.transform.childCount);
+        Assert.Empty(composedText.PlaceHolders);
 
         var scale9 = factory.Get<IGUIScale9>();             // a 3x3 plane whose borders keep their size
         scale9.CreateFromImage(label, new Rect(1, 1, 2, 2));
@@ -391,6 +409,8 @@ public class OtherJobTests
         new PlaneMesh(2, 1, new Vector2(-1, 0)).ApplyToMesh(plane);
         Assert.Equal((6, 12), (plane.vertices.Length, plane.triangles.Length));
         Assert.Equal(new Vector3(1, -1, 0), plane.vertices[5]);
+        new PlaneMesh(2, 2, Vector2.zero, true).ApplyToMesh(plane);   // a normalized plane: the texture still spans it
+        Assert.Equal(new Vector2(1, 1), plane.uv[8]);
         var terrain = new TerrainMesh(3, 3);
         terrain.Initialize();
         var ground = new Mesh();

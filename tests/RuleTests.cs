@@ -121,6 +121,15 @@ public class RuleTests
         Assert.Equal("State_TimeDX", again.StateClassName);
         Assert.Equal(12f, again.PlayerSpeed);
         Assert.Equal(12f, AnimatePlayer.Speed);
+
+        // Changing the element stops the others and lets them go; it saves with no time line active and no element.
+        foreach (string id in new List<string>(TimeOdissey.Self.timeLineTree.TimeLinesActive.Keys))
+            TimeOdissey.Self.timeLineTree.TimeLinesActive[id] = false;
+        AdventureLogic.Self.ChangeElement("NoSuchElement");
+        Assert.Empty(AdventureLogic.Self.ActiveScriptableElements);
+        PlayerState none = PlayerState.Serialize();
+        Assert.Equal("", none.ActiveTimeLines);
+        Assert.Equal("", none.CurrentAdventureElementsState);
     }
 
     class Spot : IAccessibilityFocusableElement
@@ -217,6 +226,14 @@ public class RuleTests
         Press(focus, KeyCode.Space);
         Assert.Equal(2, only.Oks);
         Assert.Equal(0, stranger.Oks);
+        // A removed current element is current no more: OK reaches it no longer.
+        focus.AddElement(gone);
+        focus.SetCurrent(gone);
+        focus.RemoveElement(gone);
+        focus.AddElement(stranger);
+        Press(focus, KeyCode.Return);
+        Assert.Equal(0, gone.Oks);
+        Assert.False(gone.IsCurrent);
     }
 
     [Fact]
@@ -234,7 +251,7 @@ public class RuleTests
     [Fact]
     public void HtmlEscapeReplacesOnlyTheListedEntities()
     {
-        Assert.Equal("\u00A0°´ÀÈÉÌÒÙÚÝàáèéìíòó\u2002\u2003´\n\r",
+        Assert.Equal("\u00A0°´ÀÈÉÌÒÙÚÝàáèéìíòó\u2002\u2003'\n\r",
             CommonUtils.HTMLEscapeCharEncode("&nbsp;&deg;&acute;&Agrave;&Egrave;&Eacute;&Igrave;&Ograve;&Ugrave;&Uacute;&Yacute;"
                 + "&agrave;&aacute;&egrave;&eacute;&igrave;&iacute;&ograve;&oacute;&ensp;&emsp;&apos;&br;"));
         Assert.Equal("&amp;&ugrave;&lt;&AGRAVE; à", CommonUtils.HTMLEscapeCharEncode("&amp;&ugrave;&lt;&AGRAVE; &agrave;"));

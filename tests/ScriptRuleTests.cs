@@ -144,7 +144,7 @@ public class ScriptRuleTests
         RuleSvc svc = Setup();
         new ScriptManager();
         svc.Result = result;
-        ScriptConditionDef def = new ScriptConditionDef { Expression = "$Svc.Check()", OnTrue = " $Svc.Note(a) ; ;$Svc.Note(b)" };
+        ScriptConditionDef def = new ScriptConditionDef { Expression = "$Svc.Check()", OnTrue = " $Svc.Note(a) ; $Nobody.Go(); $Svc.Note;$Svc.Note(b)" };
         def.Instantiate(svc).Update();
         Assert.Equal(runs ? new[] { "a", "b" } : new string[0], svc.Log);
     }
@@ -162,6 +162,13 @@ public class ScriptRuleTests
         Assert.Equal(new[] { "o1", "o2", "inner" }, svc.Log);
         Assert.NotSame(cond, svc.Seen);
         Assert.Same(cond, svc.Seen.Parent);
+        // An OnTrue element with no call text still runs its nested conditions.
+        svc.Log.Clear();
+        xml = "<Script><Condition Expression='$Svc.Check()'><OnTrue><Condition Expression='$Svc.Check()' OnTrue='$Svc.Note(nested)'/>"
+            + "</OnTrue></Condition></Script>";
+        def = (ScriptDef)new XmlSerializer(typeof(ScriptDef)).Deserialize(new StringReader(xml));
+        def.Conditions[0].Instantiate(svc).Update();
+        Assert.Equal(new[] { "nested" }, svc.Log);
     }
 
     [Fact]
@@ -198,6 +205,12 @@ public class ScriptRuleTests
         sm.Update();
         Assert.Equal(1, a.N);
         Assert.Equal(4, b.N);
+        // Added and removed in one frame, it never runs.
+        CountScript d = new CountScript();
+        sm.AddScript(d);
+        sm.RemoveScript(d);
+        sm.Update();
+        Assert.Equal(0, d.N);
         // A Script queues itself on creation and its removal on Destroy.
         Script script = new ScriptDef { Conditions = new List<ScriptConditionDef> {
             new ScriptConditionDef { Expression = "$Svc.Check()", OnTrue = "$Svc.Note(x)" } } }.Instantiate(null);
@@ -235,9 +248,8 @@ public class ScriptRuleTests
         Assert.True(t.HasPrev("A0"));
         Assert.False(t.HasPrev("A11"));
         Assert.False(t.HasPrev("B6"));
-        // Named oddly, but callers negate it: true only when the first next is on the same line.
-        Assert.True(t.HasNextButNotInSameTimeLine("A5"));
-        Assert.False(t.HasNextButNotInSameTimeLine("B4"));
+        Assert.False(t.HasNextButNotInSameTimeLine("A5"));
+        Assert.True(t.HasNextButNotInSameTimeLine("B4"));
         Assert.False(t.HasNextButNotInSameTimeLine("A0"));
         foreach (Func<string, bool> f in new Func<string, bool>[] { t.HasNext, t.HasPrev, t.HasTimeLineFork, t.HasTimeLineJoin, t.HasNextButNotInSameTimeLine })
             Assert.False(f("C4"));
@@ -370,7 +382,7 @@ public class ScriptRuleTests
     }
 
     [Fact]
-    public void DispatcherStacksRepeatedAddsRemovesAllCopiesAndDispatchesASnapshot()
+    public void DispatcherAddsAListenerOnceRemovesItAndDispatchesASnapshot()
     {
         EventSystem.EventDispatcher d = new EventSystem.EventDispatcher();
         Rec r = new Rec();
@@ -378,12 +390,12 @@ public class ScriptRuleTests
         d.AddEventListener("x", r.A);
         d.DispatchEvent("x");
         d.DispatchEvent("none");
-        Assert.Equal(new[] { "a", "a" }, r.Calls);
+        Assert.Equal(new[] { "a" }, r.Calls);
         Assert.Same(d, r.Sender);
         d.RemoveEventListener("x", r.A);
         d.RemoveEventListener("none", r.A);
         d.DispatchEvent("x");
-        Assert.Equal(2, r.Calls.Count);
+        Assert.Single(r.Calls);
         d.AddEventListener("x", r.B);
         d.AddEventListener("x", r.A);
         r.OnB = () => d.RemoveEventListener("x", r.A);
@@ -399,18 +411,18 @@ public class ScriptRuleTests
     }
 
     [Fact]
-    public void GenericDispatcherStacksRepeatedAddsAndRemovesAllCopies()
+    public void GenericDispatcherAddsAListenerOnceAndRemovesIt()
     {
         GenericEventSystem.EventDispatcher d = new GenericEventSystem.EventDispatcher();
         Rec r = new Rec();
         d.AddEventListener("x", r.A);
         d.AddEventListener("x", r.A);
         d.DispatchEvent("x");
-        Assert.Equal(new[] { "a", "a" }, r.Calls);
+        Assert.Equal(new[] { "a" }, r.Calls);
         Assert.Same(d, r.Sender);
         d.RemoveEventListener("x", r.A);
         d.DispatchEvent("x");
-        Assert.Equal(2, r.Calls.Count);
+        Assert.Single(r.Calls);
     }
 
     interface IRa : IService { }

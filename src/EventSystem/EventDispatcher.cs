@@ -2,8 +2,8 @@
  * Keeps listeners for each event name. Each listener is keyed by its delegate and wrapped in an
  * Event, and the delegate is appended to that wrapper's thisEvent. DispatchEvent copies the
  * wrappers into an array before calling them, so a handler can add or remove listeners without
- * breaking the loop. Adding the same delegate again reuses its wrapper but appends the delegate to
- * thisEvent once more. Removing a delegate drops the whole wrapper, including every stacked copy.
+ * breaking the loop. Adding the same delegate again changes nothing. Removing a delegate drops its
+ * wrapper.
  */
 using System;
 using System.Collections.Generic;
@@ -69,14 +69,12 @@ namespace EventSystem
                 _events.Add(eventName, new Dictionary<Event.EventDelegate, Event>());
             }
 
-            // A second add of the same delegate skips creating a wrapper, but the line below still
-            // appends it again to the same thisEvent.
+            // A second add of the same delegate finds its wrapper and adds nothing.
             if (!_events[eventName].ContainsKey(function))
             {
                 _events[eventName].Add(function, new Event());
+                _events[eventName][function].thisEvent += function;
             }
-
-            _events[eventName][function].thisEvent += function;
         }
 
 
@@ -105,8 +103,6 @@ namespace EventSystem
             if (!_events.ContainsKey(eventName)) { return; }
             if (!_events[eventName].ContainsKey(function)) { return; }
 
-            // Removes the wrapper, which takes every copy of the delegate added by repeated
-            // AddEventListener calls.
             _events[eventName].Remove(function);
         }
 

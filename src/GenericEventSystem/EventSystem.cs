@@ -42,9 +42,8 @@ namespace GenericEventSystem{
 			
 			if (!_events[eventName].ContainsKey(function)){
 				_events[eventName].Add(function, new Event());
+				_events[eventName][function].thisEvent += new Event.EventDelegate(function.Invoke);
 			}
-			
-			_events[eventName][function].thisEvent += new Event.EventDelegate(function.Invoke);
 		}
 		
 		public void RemoveEventListener(string eventName, Event.EventDelegate function){

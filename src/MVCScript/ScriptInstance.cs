@@ -41,7 +41,7 @@ namespace MVCScript
 			foreach(string str in strs)
 			{
 				if(str.Trim() == string.Empty)continue;
-				string[] subStr = str.Replace(";", string.Empty).Split('=');
+				string[] subStr = str.Replace(";", string.Empty).Split(new char[]{'='}, 2);
 				// "Speed=3;" gives key "speed" with the string value "3"; keys absent from a new
 				// Params string keep their old values because the table is never cleared.
 				string key = subStr[0].ToLower();

@@ -124,7 +124,7 @@ namespace MVCScript
 				}
 				
 				
-				MethodInfo method = actual.GetType().GetMethod(methodPath);
+				MethodInfo method = actual == null ? null : actual.GetType().GetMethod(methodPath);
 				if(method != null)
 				{
 					method.Invoke(actual, args);

@@ -95,6 +95,7 @@ namespace XMLScript
 		}
 		public IScript RemoveScript(IScript script)
 		{
+			_scriptsToAdd.Remove(script);
 			_scriptsToRemove.Add(script);
 			return script;
 		}
@@ -426,7 +427,7 @@ namespace XMLScript
 		{
 			// Each non-blank trimmed part is resolved and called in order, e.g. "Door.Open();
 			// Sound.Play(bell)" calls Open then Play.
-			string[] onTrueStack = Def.OnTrue.Split(';');
+			string[] onTrueStack = (Def.OnTrue ?? string.Empty).Split(';');
 			foreach(string onTrueMethodString in onTrueStack)
 			{
 				if(onTrueMethodString == null)continue;
@@ -434,7 +435,8 @@ namespace XMLScript
 				string methodCall = onTrueMethodString.Replace(";",string.Empty);
 				methodCall = methodCall.Trim();
 				Debug.Log(methodCall);
-				ScriptManager.Locator.GetMethod(methodCall).Call();
+				ScriptMethodInstance onTrueMethod = ScriptManager.Locator.GetMethod(methodCall);
+				if(onTrueMethod != null)onTrueMethod.Call();
 				
 			}
 			if(Def.OnTrueNode != null)

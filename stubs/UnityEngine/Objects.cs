@@ -172,6 +172,8 @@ namespace UnityEngine
                 _enabled = value;
                 if (was && !value && this is MonoBehaviour mb && mb.awoken && !destroyed && gameObject != null && !gameObject.isAsset)
                     Engine.Send(mb, "OnDisable");
+                else if (!was && value && this is MonoBehaviour mb2 && mb2.awoken && !destroyed && gameObject != null && !gameObject.isAsset)
+                    Engine.Send(mb2, "OnEnable");
             }
         }
     }
