@@ -154,7 +154,6 @@ public class SceneItemScript : MonoBehaviour {
         }
     }
     private void OnDisable() {
-        if (_thisItemGameObject != null) Destroy(_thisItemGameObject);
-        _acessibilityAdded = false;
+        HideItemActive();
     }
 }
