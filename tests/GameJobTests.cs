@@ -1,5 +1,5 @@
-// One test per job G1..G12 of jobs.md: the "game" scene through the host's scene builders and frame loop,
-// driven by typed keys along the routes measured from a new game (see TestGame).
+// The "game" scene through the host's scene builders and frame loop, driven by typed keys along
+// the routes measured from a new game (see TestGame).
 using System.Text.RegularExpressions;
 using UnityEngine;
 using Xunit;
@@ -20,7 +20,7 @@ public class GameJobTests
     }
 
     [Fact]
-    public void G1_NewGameStartsEverything()
+    public void NewGameStartsEverything()
     {
         TestGame.Start("game");
         TestGame.Play("x90");
@@ -43,7 +43,7 @@ public class GameJobTests
     }
 
     [Fact]
-    public void G2_WalkingTurnsTheStationWithInertia()
+    public void WalkingTurnsTheStationWithInertia()
     {
         TestGame.NewGame();
         float angle = StationAngle;
@@ -68,7 +68,7 @@ public class GameJobTests
     }
 
     [Fact]
-    public void G3_TimeTravelAlongAndAcrossTimelines()
+    public void TimeTravelAlongAndAcrossTimelines()
     {
         TestGame.NewGame();
         TimeLineTree tree = TimeOdissey.Self.timeLineTree;
@@ -116,7 +116,7 @@ public class GameJobTests
     }
 
     [Fact]
-    public void G4_RoomsAndDoors()
+    public void RoomsAndDoors()
     {
         TestGame.NewGame();
         TestGame.Play("left x182", "x90", "down", "", "x60");
@@ -149,7 +149,7 @@ public class GameJobTests
     }
 
     [Fact]
-    public void G5_ActionsRunTheItemsScripts()
+    public void ActionsRunTheItemsScripts()
     {
         TestGame.NewGame();
         TimeOdissey.Self.ChangeMainState("B5");
@@ -171,7 +171,7 @@ public class GameJobTests
     }
 
     [Fact]
-    public void G6_InventoryTakeCarryAndDrop()
+    public void InventoryTakeCarryAndDrop()
     {
         TestGame.NewGame();
         Act("right x158", "PRENDI");
@@ -196,7 +196,7 @@ public class GameJobTests
     }
 
     [Fact]
-    public void G7_SpeechAndDialogue()
+    public void SpeechAndDialogue()
     {
         TestGame.NewGame();
         TimeOdissey.Self.Say("Una frase piuttosto lunga da andare a capo nel fumetto");
@@ -225,7 +225,7 @@ public class GameJobTests
     }
 
     [Fact]
-    public void G8_IdleHintsFitTheTime()
+    public void IdleHintsFitTheTime()
     {
         TestGame.NewGame();
         foreach (var (time, hint) in new[] { ("A0", "Qualcosa mi dice"), ("A1", "Farei volentieri un bel giro"),
@@ -243,7 +243,7 @@ public class GameJobTests
     }
 
     [Fact]
-    public void G9_MenuSavesAndExits()
+    public void MenuSavesAndExits()
     {
         TestGame.NewGame();
         Act("right x158", "PRENDI");
@@ -266,7 +266,7 @@ public class GameJobTests
     }
 
     [Fact]
-    public void G10_LoadRestoresTheSavedGame()
+    public void LoadRestoresTheSavedGame()
     {
         TestGame.NewGame();
         TimeOdissey.Self.ActivateTimeLine("B");
@@ -298,7 +298,7 @@ public class GameJobTests
     }
 
     [Fact]
-    public void G11_EndingsAtA11()
+    public void EndingsAtA11()
     {
         TestGame.NewGame();
         TimeOdissey.Self.ChangeMainState("A10");
@@ -315,7 +315,7 @@ public class GameJobTests
     }
 
     [Fact]
-    public void G12_CharactersStopThePlayer()
+    public void CharactersStopThePlayer()
     {
         // The angry guard of A3 stops the player, talks, draws his weapon and shoots him when he runs away.
         TestGame.NewGame();

@@ -1,5 +1,5 @@
-// One test per job M1, M2, H1, H2, F1..F4 of jobs.md: the scenes through the host's loop with typed
-// keys, the scripts and unused parts through their public calls on objects built here.
+// The scenes through the host's loop with typed keys, the scripts and unused parts through their
+// public calls on objects built here.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -13,7 +13,7 @@ public class OtherJobTests
     static string Focused() => (AccessibilityManager.Self.GetFocus() as MainMenuScript)?.Function;
 
     [Fact]
-    public void M1_MainMenuFocusAndChoices()
+    public void MainMenuFocusAndChoices()
     {
         TestGame.Start("MainMenu");
         TestGame.Play("x2");
@@ -45,7 +45,7 @@ public class OtherJobTests
     }
 
     [Fact]
-    public void M2_CutscenesFollowTheirTimers()
+    public void CutscenesFollowTheirTimers()
     {
         TestGame.Start("intro");
         TestGame.Play("x209");
@@ -80,7 +80,7 @@ public class OtherJobTests
     static IEventManager Events => (IEventManager)ApplicationManager.Services.Get<IEventManager>();
 
     [Fact]
-    public void H1_PointerButtonsRaiseMouseEventsAndClicks()
+    public void PointerButtonsRaiseMouseEventsAndClicks()
     {
         TestGame.Start("intro");   // a camera at the origin looking along +z, and the services
         var hidden = Add<HiddenButtonScript>("Hidden", new Vector3(0, 0, 10));
@@ -141,7 +141,7 @@ public class OtherJobTests
     }
 
     [Fact]
-    public void H2_DecorativeScriptsMoveTurnFadeOrRemoveTheirObjects()
+    public void DecorativeScriptsMoveTurnFadeOrRemoveTheirObjects()
     {
         TestGame.Start("intro");
         Func<Type, GameObject> make = t => Obj(t.Name, null, typeof(MeshRenderer), t);
@@ -194,7 +194,7 @@ public class OtherJobTests
     }
 
     [Fact]
-    public void F1_OverlayGuiReactsToMouseAndKeys()
+    public void OverlayGuiReactsToMouseAndKeys()
     {
         TestGame.Start("intro");
         Root2D.Self.Clear();
@@ -259,7 +259,7 @@ public class OtherJobTests
     }
 
     [Fact]
-    public void F2_MvcScriptEventsRunTheirHandlersWithParams()
+    public void MvcScriptEventsRunTheirHandlersWithParams()
     {
         TestGame.Start("intro");
         string folder = Path.Combine(Path.GetTempPath(), "OtherJobTests.Resources"), resources = Engine.ResourcesFolder;
@@ -307,7 +307,7 @@ public class OtherJobTests
     }
 
     [Fact]
-    public void F3_Gui3dFactoryBuildsEachGadget()
+    public void Gui3dFactoryBuildsEachGadget()
     {
         TestGame.Start("intro");
         var factory = (IGUIFactory)ApplicationManager.Services.Get<IGUIFactory>();
@@ -372,7 +372,7 @@ public class OtherJobTests
     class OtherState : LogState { }
 
     [Fact]
-    public void F4_LoadersAndUtilitiesDoTheirJobs()
+    public void LoadersAndUtilitiesDoTheirJobs()
     {
         TestGame.Start("intro");
         // loaders: a Resources XML, an XML file, typed values kept in PlayerPrefs across a restart, textures
