@@ -24,8 +24,7 @@ public class AdventureDef
     public AdventureLogic Instantiate()
     {
         Initialize();
-        AdventureLogic adventure = new AdventureLogic(this);
-        return adventure;
+        return new AdventureLogic(this);
     }
 }
 
