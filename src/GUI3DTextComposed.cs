@@ -69,17 +69,17 @@ public class GUI3DTextComposed : GUI3DGadget, IGUIGadget, IGUIText, IGUITextComp
         bool autoStepping = false;
         int jStep = -1;
 
-        char[] jArray = _text.ToCharArray();
-        foreach(char c in jArray){
+        char[] jChars = _text.ToCharArray();
+        foreach(char c in jChars){
             jStep++;
             if(autoStepping){
                 autoStepping = false;
                 continue;
             }
-            if(c=='#' && jStep+1<jArray.Length){
+            if(c=='#' && jStep+1<jChars.Length){
                 jPosition.x+=2;
                 GameObject jPlaceHolder = jGameObjectFactory.CreateEmpty();
-                jPlaceHolder.name = "#"+jArray[jStep+1];
+                jPlaceHolder.name = "#"+jChars[jStep+1];
                 jPlaceHolder.transform.parent = _gameObject.transform;
                 jPlaceHolder.transform.position = new Vector3(jPosition.x,jPosition.y,0);
                 PlaceHolders[jPlaceHolder.name] = jPlaceHolder;

@@ -11,12 +11,12 @@ public class HTMLLoader : IService, IDataLoader {
 	}
 	
 	public T Load<T>(string filePath) {
-		using(FileStream URL = new FileStream( filePath, FileMode.Open)) {
+		using(FileStream stream = new FileStream( filePath, FileMode.Open)) {
     	XmlSerializer serializer = new XmlSerializer(typeof(T));
     	
-    	object result = serializer.Deserialize(URL);
+    	object result = serializer.Deserialize(stream);
     	
-    	URL.Close();
+    	stream.Close();
     	
     	return (T)result;
 		}
