@@ -14,9 +14,7 @@ public class GUI3DFactory : IGUIFactory, IService {
 			
 			return default(T);
 		}
-		T newObject = (T)System.Activator.CreateInstance(System.Type.GetType (concreteName));
-		
-		return newObject;		
+		return (T)System.Activator.CreateInstance(concreteType);
 	}
 	
 	public void Parent(IGUIGadget child, IGUIGadget parent)
