@@ -7,7 +7,7 @@ namespace MVCScript {
 	/// <summary>
 	/// Lo script rappresenta l'output di una trasformazione
 	/// verso un tipo di strumento.
-	/// Lo script sar? fatto di eventi e di azioni.
+	/// Lo script sarà fatto di eventi e di azioni.
 	/// Quando un evento viene dispachato, viene indetificato
 	/// lo script associato e viene eseguito.
 	/// </summary>
