@@ -62,7 +62,6 @@ public class PlayerState {
 
         string elementStatesSum=string.Empty;
         foreach (string guidID in AdventureLogic.Self.ActiveScriptableElements.Keys){
-            IScriptabeLogicContainer slc=AdventureLogic.Self.ActiveScriptableElements[guidID];
             string currentState=AdventureLogic.Self.GetStateIDOfElement(guidID );
             elementStatesSum+=guidID+":"+currentState +",";
         }
