@@ -20,9 +20,7 @@ public class PlayerPrefLoader : IService, IUserDataLoader {
       		textReader.XmlResolver = null;
       		XmlSerializer deserializer = new XmlSerializer( typeof(T) );
       		
-			object result = deserializer.Deserialize( textReader );
-      		
-      		return (T)result;
+      		return (T)deserializer.Deserialize( textReader );
       	}
       	else {
 			return default(T);
