@@ -122,7 +122,6 @@ public class State_SpaceToTime :  TimeOdisseyState{
         {
             for (int i = 1; i < 4; i++)
             {
-                int tempCurrentTimeLineIndex = currentTimeLineIndex - i;
                 if (TimeOdissey.Self.timeLineTree.ByID.ContainsKey(GetStatePrefix(-i) + GetTime()))
                 {
                     currentTimeLineIndex -= i;
@@ -147,7 +146,6 @@ public class State_SpaceToTime :  TimeOdisseyState{
                 for (int i = 1; i < 4; i++)
                 {
                     Debug.Log("--->" + i);
-                    int tempCurrentTimeLineIndex = currentTimeLineIndex - i;
                     if (TimeOdissey.Self.timeLineTree.ByID.ContainsKey(GetStatePrefix(-i) + GetTime()))
                     {
                         currentTimeLineIndex -= i;
