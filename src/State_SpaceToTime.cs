@@ -23,8 +23,8 @@ public class State_SpaceToTime :  TimeOdisseyState{
         _timeUpArrow = GameObject.Find("ArrowUp_Time");
         
         _timeMap = GameObject.Find("TimeMap");
-        _timeMap.transform.localPosition = originalTimeLinePosition - Vector3.forward * ((float)currentTimeLineIndex * 105f);
-       _timeMap.transform.localRotation = Quaternion.Euler (0, 0, (float)GetAngle(lastTimeID));
+        _timeMap.transform.localPosition = originalTimeLinePosition - Vector3.forward * (currentTimeLineIndex * 105f);
+       _timeMap.transform.localRotation = Quaternion.Euler (0, 0, GetAngle(lastTimeID));
         UpdateTimeMapPosition();
 
         GameObject[] objects = GameObject.FindGameObjectsWithTag("Station");
@@ -170,7 +170,7 @@ public class State_SpaceToTime :  TimeOdisseyState{
         }
         else 
         {
-            _timeMap.transform.localRotation = Quaternion.Euler(0, 0, (float)GetAngle(lastTimeID));
+            _timeMap.transform.localRotation = Quaternion.Euler(0, 0, GetAngle(lastTimeID));
         }
     }
 
@@ -225,7 +225,7 @@ public class State_SpaceToTime :  TimeOdisseyState{
 
     public void UpdateTimeMapPosition()
     {
-        _timeMap.transform.localPosition = Vector3.Lerp(_timeMap.transform.localPosition, originalTimeLinePosition - Vector3.forward * ((float)currentTimeLineIndex * 105f), 5f * Time.deltaTime);
+        _timeMap.transform.localPosition = Vector3.Lerp(_timeMap.transform.localPosition, originalTimeLinePosition - Vector3.forward * (currentTimeLineIndex * 105f), 5f * Time.deltaTime);
     }
 
 }
