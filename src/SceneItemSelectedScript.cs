@@ -56,7 +56,6 @@ public class SceneItemSelectedScript : AcessibleItemScript
 			return;
 		
 		int i = 0;
-		float incr = 360/Item.GetActions().Count;
 		_thisItemActionsContainer = new GameObject();
 		
 		_thisItemActionsContainer.transform.parent = ThisItemGameObject.transform;
@@ -72,8 +71,6 @@ public class SceneItemSelectedScript : AcessibleItemScript
 			
 			o.renderer.material.mainTexture = 
 				Resources.Load("Textures/Actions/"+str) as Texture;
-			
-			float angle = (0.0f + i*incr - 30.0f) * Mathf.Deg2Rad;
 			
 			o.transform.parent = _thisItemActionsContainer.transform;
 			o.transform.localPosition = new Vector3(0, 
