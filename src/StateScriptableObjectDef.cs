@@ -33,14 +33,14 @@ public class StateScriptableObjectDef
 
         if (!string.IsNullOrEmpty(state.Extends))
         {
-            StateScriptableObjectStateDef dummyState = ByID[state.Extends];
+            StateScriptableObjectStateDef baseState = ByID[state.Extends];
 
             if (ByID != null)
             {
-                InheritState(dummyState);
+                InheritState(baseState);
                 if (state.Script != null)
                 {
-                    state.Script.CopyFrom(dummyState.Script);
+                    state.Script.CopyFrom(baseState.Script);
                 }
             }
         }

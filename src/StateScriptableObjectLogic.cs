@@ -52,8 +52,8 @@ public class StateScriptableObjectLogic : Stateable
         CreateStateFromDef(state);
 
         Debug.Log("FIRE START");
-        IEventManager _EventManager = ApplicationManager.Services.Get<IEventManager>() as IEventManager;
-        _EventManager.WriteEvent(StateManager.Current, "START");
+        IEventManager eventManager = ApplicationManager.Services.Get<IEventManager>() as IEventManager;
+        eventManager.WriteEvent(StateManager.Current, "START");
     }
 
     public void Destroy()
