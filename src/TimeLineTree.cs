@@ -100,9 +100,9 @@ public class TimeLineTree : LogicElement
 		string TimeID = string.Empty + nodeID.ToCharArray()[0];
 		TimeLineNode node = ByID[nodeID];
 		
-		foreach(TimeLineNode itNext in node.Prev)
+		foreach(TimeLineNode itPrev in node.Prev)
 		{
-			if(!itNext.StateDef.ID.Contains(TimeID))
+			if(!itPrev.StateDef.ID.Contains(TimeID))
 			  return true;
 		} 
 		
@@ -129,7 +129,6 @@ public class TimeLineTree : LogicElement
 	{
 		if(!ByID.ContainsKey(nodeID)) return false;
 		
-		string TimeID = string.Empty + nodeID.ToCharArray()[0];
 		TimeLineNode node = ByID[nodeID];
 		
 		if(node.Next == null) return false;
@@ -155,7 +154,6 @@ public class TimeLineTree : LogicElement
 	{
 		if(!ByID.ContainsKey(nodeID)) return false;
 		
-		string TimeID = string.Empty + nodeID.ToCharArray()[0];
 		TimeLineNode node = ByID[nodeID];
 		
 		if(node.Prev == null) return false;
