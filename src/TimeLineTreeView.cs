@@ -24,7 +24,7 @@ public class TimeLineTreeView : ViewElement {
                 // Create base place holder for timeline nodes
                 GameObject placeHolder = goFactory.CreateEmpty();
                 placeHolder.transform.parent = mainGameObject.transform;
-                placeHolder.transform.position = new Vector3( Mathf.Sin( (float)y / 3.3f)*10 , Mathf.Cos( (float)y / 3.3f )*-10 ,x * 2);
+                placeHolder.transform.position = new Vector3( Mathf.Sin( y / 3.3f)*10 , Mathf.Cos( y / 3.3f )*-10 ,x * 2);
                 string timeID = ( ( ( char )( x + 65 ) ).ToString() + y ).ToUpper();
                 placeHolder.name = timeID + "_base";
 

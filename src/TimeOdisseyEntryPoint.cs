@@ -40,7 +40,7 @@ public class TimeOdisseyEntryPoint : MonoBehaviour {
         }
         else {
             IDataLoader dataLoader = ApplicationManager.Services.Get<IDataLoader>() as IDataLoader;
-            AdventureDef adventureDef = ( ( AdventureDef )dataLoader.Load<AdventureDef>( AdventureDefFileName ) );
+            AdventureDef adventureDef = dataLoader.Load<AdventureDef>( AdventureDefFileName );
             AdventureLogic adventureLogic = adventureDef.Instantiate();
             adventureLogic.StartElement( FirstElement );
             ApplicationManager.Run( adventureLogic );

@@ -67,9 +67,9 @@ public class ViewItem : ViewElement, IScriptable {
 		
 		
 		
-		c.r = (float)((v & 0xff0000) >> 16)/255.0f;
-		c.g = (float)((v & 0xff00) >> 8)/255.0f;
-		c.b = (float)(v & 0xff)/255.0f;
+		c.r = ((v & 0xff0000) >> 16)/255.0f;
+		c.g = ((v & 0xff00) >> 8)/255.0f;
+		c.b = (v & 0xff)/255.0f;
 		c.a = 1.0f;
 		return c;
 	}
