@@ -39,8 +39,8 @@ public class View_HorizontalBar : Sprite
         _ScBall.Y = -3f;
         // These events come from the ball sprite's own dispatcher, so they fire only for clicks on
         // the ball, not on the track.
-        _ScBall.AddEventListener("MOUSE_DOWN", ScBallDown);
-        _ScBall.AddEventListener("MOUSE_UP", ScBallUp);
+        _ScBall.AddEventListener(Constants.EVENT_MOUSE_DOWN, ScBallDown);
+        _ScBall.AddEventListener(Constants.EVENT_MOUSE_UP, ScBallUp);
         AddChild(_ScBall);
 
         _SubBt = new ButtonSimple();
@@ -49,8 +49,8 @@ public class View_HorizontalBar : Sprite
         _SubBt.CenterY = _SubBt.MainTexture.height / 2;
         _SubBt.Y = 15f;
         _SubBt.X = -8;
-        _SubBt.AddEventListener("MOUSE_PRESS", hSubDown);
-        _SubBt.AddEventListener("MOUSE_UP", hGenericUp);
+        _SubBt.AddEventListener(Constants.EVENT_MOUSE_PRESS, hSubDown);
+        _SubBt.AddEventListener(Constants.EVENT_MOUSE_UP, hGenericUp);
         AddChild(_SubBt);
 
         _AddBt = new ButtonSimple();
@@ -59,8 +59,8 @@ public class View_HorizontalBar : Sprite
         _AddBt.CenterY = _AddBt.MainTexture.height / 2;
         _AddBt.Y = 15f;
         _AddBt.X = 8;
-        _AddBt.AddEventListener("MOUSE_PRESS", hAddDown);
-        _AddBt.AddEventListener("MOUSE_UP", hGenericUp);
+        _AddBt.AddEventListener(Constants.EVENT_MOUSE_PRESS, hAddDown);
+        _AddBt.AddEventListener(Constants.EVENT_MOUSE_UP, hGenericUp);
         AddChild(_AddBt);
 
 

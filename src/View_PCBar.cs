@@ -40,8 +40,8 @@ public class View_PCBar : Sprite
         _Chair.CenterX = _Chair.MainTexture.height / 2;
         _Chair.Y = 50f;
         _Chair.X = 40;
-        _Chair.AddEventListener("MOUSE_PRESS", hChairDown);
-        _Chair.AddEventListener("MOUSE_UP", hGenericUp);
+        _Chair.AddEventListener(Constants.EVENT_MOUSE_PRESS, hChairDown);
+        _Chair.AddEventListener(Constants.EVENT_MOUSE_UP, hGenericUp);
 
         AddChild(_Chair);
     }
