@@ -72,8 +72,8 @@ public class ViewSubGameInventory : ViewElement
     {
         Refresh();
 
-        GameObjectFactory go = ApplicationManager.Services.Get<IGameObjectFactory>() as GameObjectFactory;
-        GameObject toDelete = go.Find(logicItem.Name);
+        GameObjectFactory goFactory = ApplicationManager.Services.Get<IGameObjectFactory>() as GameObjectFactory;
+        GameObject toDelete = goFactory.Find(logicItem.Name);
 
         if(toDelete != null)
             GameObject.Destroy(toDelete);
