@@ -4,8 +4,6 @@ public class TestText : MonoBehaviour {
 	
 	private void Start () {
 		
-		TextMesh textMesh =  gameObject.GetComponent(typeof(TextMesh)) as TextMesh;
-		
 	}
 	
 	private void Update () {		
