@@ -107,7 +107,7 @@ public class View_Stick : Sprite
         // Offset of the cursor from the stick's center, in pixels.
         float dy = _Light.Y - (Y + MainTexture.height / 2f);
         float dx = _Light.X - (X + MainTexture.width / 2f);
-        float AngleInRads = (float)Mathf.Atan2(dy, dx);
+        float AngleInRads = Mathf.Atan2(dy, dx);
         double dist = Math.Sqrt(dx * dx + dy * dy);
 
         // Converts the angle from radians to degrees. The background is turned a further quarter
