@@ -34,8 +34,8 @@ public class View_VerticalBar : Sprite
         _SubBt.CenterX = _SubBt.MainTexture.height / 2;
         _SubBt.Y = 20f;
         _SubBt.X = 20;
-        _SubBt.AddEventListener("MOUSE_PRESS", hSubDown);
-        _SubBt.AddEventListener("MOUSE_UP", hGenericUp);
+        _SubBt.AddEventListener(Constants.EVENT_MOUSE_PRESS, hSubDown);
+        _SubBt.AddEventListener(Constants.EVENT_MOUSE_UP, hGenericUp);
         AddChild(_SubBt);
 
         _AddBt = new ButtonSimple();
@@ -43,8 +43,8 @@ public class View_VerticalBar : Sprite
         _AddBt.CenterY = _AddBt.MainTexture.width / 2 - 10;
         _AddBt.CenterX = _AddBt.MainTexture.height / 2;
         _AddBt.X = 20;
-        _AddBt.AddEventListener("MOUSE_PRESS", hAddDown);
-        _AddBt.AddEventListener("MOUSE_UP", hGenericUp);
+        _AddBt.AddEventListener(Constants.EVENT_MOUSE_PRESS, hAddDown);
+        _AddBt.AddEventListener(Constants.EVENT_MOUSE_UP, hGenericUp);
         AddChild(_AddBt);
 
         // Puts the "btup" add button at Y equal to the bar height. The "btdown" sub button stays
@@ -56,8 +56,8 @@ public class View_VerticalBar : Sprite
         _ScBall.CenterX = _ScBall.MainTexture.width / 2;
         _ScBall.CenterY = 0f;
         _ScBall.X = 20;
-        _ScBall.AddEventListener("MOUSE_DOWN", ScBallDown);
-        _ScBall.AddEventListener("MOUSE_UP", ScBallUp);
+        _ScBall.AddEventListener(Constants.EVENT_MOUSE_DOWN, ScBallDown);
+        _ScBall.AddEventListener(Constants.EVENT_MOUSE_UP, ScBallUp);
         AddChild(_ScBall);
 
         // The overlay image is added as the last child, after the ball.
