@@ -169,9 +169,9 @@ public class ParamItem {
 	public string GetValue(){
 	
 		Regex regexKeys = new Regex(@"(?<=\[).*?(?=\])");		
-		string x2 = regexKeys.Replace(Value, GetReplacement);
-		x2 = x2.Replace("[","").Replace("]","");
+		string result = regexKeys.Replace(Value, GetReplacement);
+		result = result.Replace("[","").Replace("]","");
 		
-		return x2;
+		return result;
 	}
 }
