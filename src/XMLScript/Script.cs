@@ -284,13 +284,13 @@ namespace XMLScript
 		
 		public Script Instantiate(IScriptable parent)
 		{
-			Script scriptable = new Script();
-			scriptable.Def = this;
-			scriptable.Parent = parent;
+			Script script = new Script();
+			script.Def = this;
+			script.Parent = parent;
 			// Initialize builds the conditions and queues the script with the manager, so it
 			// starts updating on the manager's next Update.
-			scriptable.Initialize();
-			return scriptable;
+			script.Initialize();
+			return script;
 		}
 		public void  CopyFrom(ScriptDef otherDef)
 		{
