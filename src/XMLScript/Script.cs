@@ -176,8 +176,7 @@ namespace XMLScript
 			if(finfo != null) return finfo.GetValue(parent);
 			if(pinfo != null)
 			{
-				object result = pinfo.GetValue(parent,null);
-				return result;
+				return pinfo.GetValue(parent,null);
 			}
 			return new ObjectNotFoundException();
 		}
@@ -188,8 +187,7 @@ namespace XMLScript
 			{
 				// Each name is looked up on the previous result; a null midway sends the next name
 				// back to the external locators, and a not-found marker stays one to the end.
-				object obj = GetObject (objectName, current);
-				current = obj;
+				current = GetObject (objectName, current);
 			}
 			return current;
 		}
@@ -400,7 +398,6 @@ namespace XMLScript
 			// Set before evaluation so a '*' path in the expression or its arguments resolves to
 			// this condition.
 			ScriptManager.Locator.CurrentCondition = this;
-			bool call=false;
 			
 			if(ExpressionInstance == null )
 			{
@@ -562,8 +559,7 @@ namespace XMLScript
 				{
 					// Exceptions from the invocation are logged with the method name and resolved
 					// argument text, and the call returns null.
-					object result = Method.Invoke(ObjectCaller, _paramsObjects);
-					return result;
+					return Method.Invoke(ObjectCaller, _paramsObjects);
 				}
 				catch (Exception ex)
 				{
