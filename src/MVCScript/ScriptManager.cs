@@ -1,184 +1,139 @@
+/*
+ * Binds script events to C# events on their dispatcher and runs handler text by reflection.
+ * AddScriptEventListener subscribes EventHandler to the named event and marks the script event
+ * processed; when the event fires, EventHandler runs Call for each script event of that name. Call
+ * runs each ';'-separated call on a target found either through a bracketed path from "this" or
+ * "parent" or through a [$Name] service lookup.
+ */
 using UnityEngine;
-using System.Xml;
-using System.Xml.Serialization;
+using System;
 using System.Collections.Generic;
+using System.Reflection;
+using System.Text.RegularExpressions;
 
-namespace MVCScript {
-	/// <summary>
-	/// Lo script rappresenta l'output di una trasformazione
-	/// verso un tipo di strumento.
-	/// Lo script sarà fatto di eventi e di azioni.
-	/// Quando un evento viene dispachato, viene indetificato
-	/// lo script associato e viene eseguito.
-	/// </summary>
-	public class Script {
-		[XmlIgnoreAttribute]
-		public IScriptable Parent;
-		
-		public Script() {
-		}
-		
-		[XmlElement("ID")]
-		public string ID
+namespace MVCScript
+{
+	public class ScriptManager : IService, IScriptManager
+	{	
+		public delegate void ScriptEventHandler(ScriptEvent scriptEvent);
+        public ScriptManager()
+        {
+
+        }
+		public void AddScriptEventListener(ScriptEvent scriptEvent)
 		{
-			get;set;
-		}
-		
-		[XmlElement("Event")]
-		public List<ScriptEvent> Events
-		{
-			get;set;
-		}
-		
-		[XmlElement("Behaviour")]
-		public List<ScriptBehaviour> Behaviours
-		{
-			get;set;
-		}
-		
-		[XmlElement("Params")]
-		public List<ScriptParams> Params
-		{
-			get;set;
-		}
-		
-		protected bool _initialized;
-		public void Initialize() {
-			if (_initialized) return;
-			
-			// inizializzo gli eventi
-			if (Events==null)
-				Events = new List<ScriptEvent>();
-			
-			foreach (ScriptEvent scriptEvent in Events) {
-				scriptEvent.Parent = this;
-				scriptEvent.Initialize();
+			string eventName = scriptEvent.Name;
+			IScriptable dispatcher = scriptEvent.Parent.Parent;
+			if(dispatcher.IsEventProcessed(scriptEvent))return;
+			EventInfo def = dispatcher.GetType().GetEvent(eventName);
+			if(def == null)def = dispatcher.GetType().BaseType.GetEvent(eventName);
+			if(def != null)
+			{
+				MethodInfo method = this.GetType().GetMethod("EventHandler",BindingFlags.Public|BindingFlags.NonPublic|BindingFlags.Instance);
+				// The delegate is created for the event's own handler type, so that type must
+				// accept a single ScriptEvent argument or CreateDelegate throws.
+				Delegate del = Delegate.CreateDelegate(def.EventHandlerType,this,method);
+				def.AddEventHandler(dispatcher,del);
+				scriptEvent.Processed = true;
 			}
-			
-			// inizializzo comportamenti
-			if (Behaviours==null)
-				Behaviours = new List<ScriptBehaviour>();
-			
-			foreach (ScriptBehaviour scriptBehaviour in Behaviours) {
-				scriptBehaviour.Parent = this;
-				scriptBehaviour.Initialize();
+			else
+			{
+				ApplicationManager.Error(this + " > Event '" + eventName +"' not Found in " + dispatcher);
 			}
-			
-			_initialized = true;
 		}
-	}
-	
-	/// <summary>
-	/// ScriptElement.
-	/// </summary>
-	public class ScriptElement {
-		public Script Parent;
-		
-		public ScriptElement() {
+		public void EventHandler(ScriptEvent scriptEvent)
+		{
+			// Every handler registered under this event name on the same script runs, not only the
+			// entry whose delegate fired.
+			foreach(ScriptEvent sEvent in scriptEvent.Parent.Events)
+			{
+				if(sEvent.Name == scriptEvent.Name)
+				{ 
+					Call(sEvent.Handler, sEvent.Parent);
+				}
+			}
 		}
-		
-		public virtual void Initialize() {
+		public void RemoveEventListener(object dispatcher, string eventName, string scriptString)
+		{
 		}
-	}
-	
-	[XmlTypeAttribute("Event")]
-	public class ScriptEvent : ScriptElement {
-		[XmlIgnoreAttribute]
-		public bool Processed;
-		
-		[XmlAttributeAttribute("Name")]
-		public string Name = string.Empty;
-		
-		[XmlAttributeAttribute("Handler")]
-		public string Handler = string.Empty;
-		
-		[XmlAttributeAttribute("Params")]
-		public string Params = string.Empty;
-		
-		public ScriptEvent() {
-		}
-		
-		public override void Initialize() {
-			base.Initialize();
-			
-			IScriptManager manager = ApplicationManager.Services.Get<IScriptManager>() as IScriptManager;
-			manager.AddScriptEventListener(this);
-		}
-		
-		public void Dispatch() {
-			IScriptable scriptable = Parent.Parent;
-			System.Reflection.FieldInfo fieldInfo  = scriptable.GetType().GetField(Name, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic);
-			if (fieldInfo==null) fieldInfo = scriptable.GetType().BaseType.GetField(Name, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic);
-			if (fieldInfo!=null) {
-				object temp = fieldInfo.GetValue(scriptable);
+		public void Call(string scriptString, object target)
+		{
+			Script script = (Script)target;
+			object actual = null;
+			Dictionary<string,object> objectByKey = new Dictionary<string,object>();
+			objectByKey["this"] = script;
+			objectByKey["parent"] = script.Parent;
+			// Each ';'-separated part is one call, e.g. "[parent>Hud].Show();[$Audio].Play(click)"
+			// makes two calls in order.
+			string[] methodsStack = scriptString.Split(';');
+			foreach(string methodAlone in methodsStack)
+			{
+				if(methodAlone.Trim() == string.Empty)continue;
+				actual = null;
+				string[] methodAndArgArray = methodAlone.Split('(');
+				string methodPath = methodAndArgArray[0].Replace("(", string.Empty);
+				string argString = methodAndArgArray[1].Replace(")", string.Empty);
+				argString = argString.Replace(";", string.Empty);
+				// Arguments are passed as the raw text between the parentheses; an empty list
+				// becomes null so a parameterless method can be invoked.
+				object[] args = argString.Split(',');
+				if(args.Length > 0)
+				{
+					if((string)args[0] == string.Empty)args = null;
+				}else{args = null;}
 				
-				if (temp!=null)
-					temp.GetType().GetMethod("Invoke").Invoke(temp, new object[]{this});
+				
+				Regex baliseRegExp = new Regex(@"\[.+?\]");
+				Match baliseMatch = baliseRegExp.Match(methodPath);
+				
+				// For "[parent>Hud].Show()" the path starts at the script's Parent and reads its
+				// public field Hud, leaving "Show" as the method; a segment that matches nothing
+				// leaves the current object unchanged.
+				if(!methodPath.Contains("[$"))
+				{
+					string tag = baliseMatch.ToString().Replace("[",string.Empty).Replace("]", string.Empty);
+					
+					string[] subClasses = tag.Split('>');
+					foreach(string subClass in subClasses)
+					{
+						if(actual == null)
+						{
+							if(objectByKey.ContainsKey(subClass))
+							{
+								actual = objectByKey[subClass];
+							}
+						}
+						else
+						{
+							FieldInfo field = actual.GetType().GetField(subClass);
+							if(field != null)
+							{
+								actual = field.GetValue(actual);
+							}
+						}
+					}
+					methodPath = methodPath.Replace("[" + tag +"].", string.Empty);
+				}
+				else
+				{
+					string[] objectAndMethod = methodPath.Split('.');
+					string objectName = objectAndMethod[0];
+					objectName = objectName.Replace("[$",string.Empty).Replace("]",string.Empty);
+					methodPath = objectAndMethod[1];
+					actual = ApplicationManager.Services.Get(objectName);
+				}
+				
+				
+				MethodInfo method = actual == null ? null : actual.GetType().GetMethod(methodPath);
+				if(method != null)
+				{
+					method.Invoke(actual, args);
+				}
+				else
+				{
+					ApplicationManager.Error(this + " >" + methodPath +"() Not found in " + actual);
+				}
 			}
-		}
-	}
-	
-	/// <summary>
-	/// ScriptBehaviour.
-	/// </summary>
-	[XmlTypeAttribute("Behaviour")]
-	public class ScriptBehaviour : ScriptElement {
-		[XmlIgnoreAttribute]
-		public System.Type Class;
-		
-		protected object _instance;
-		
-		[XmlAttributeAttribute("Name")]
-		public string Name = string.Empty;
-		
-		[XmlAttributeAttribute("Params")]
-		public string Params = string.Empty;
-		
-		[XmlAttributeAttribute("Target")]
-		public string Target = string.Empty;
-		
-		public ScriptBehaviour() {
-		}
-		
-		[XmlIgnoreAttribute]
-		public object Instance {
-			get {
-				return _instance;
-			}
-			set {
-				_instance = value;
-				UpdateInstance();
-			}
-		}
-
-		public override void Initialize ()
-		{
-			base.Initialize ();
-			System.Type type = System.Type.GetType(Name);
-			if (type!=null) Class = type;
-		}
-		
-		protected void UpdateInstance() {
-			try {
-				((ScriptInstance)Instance).Params = this.Params;
-			} catch (System.Exception err) {
-				ApplicationManager.Error(this+">" + err.Message);
-			}
-		}
-	}
-	
-	/// <summary>
-	/// ScriptParams.
-	/// </summary>
-	[XmlTypeAttribute("Params")]
-	public class ScriptParams : ScriptElement {
-		[XmlAttributeAttribute("Name")]
-		public string Name = string.Empty;
-		
-		[XmlTextAttribute]
-		public string Value = string.Empty;
-		
-		public ScriptParams() {
 		}
 	}
 }
