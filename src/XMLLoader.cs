@@ -2,7 +2,7 @@ using UnityEngine;
 
 using System.Xml;// Necessario per importare classi xml
 using System.Xml.Serialization;//Necessario per la serializzazione
-using System.IO; // Necessario per la gestione file//Necessario per la serializzazione
+using System.IO; // Necessario per la gestione file
 
 public class XMLLoader : IService , IDataLoader {
 	public XMLLoader() {

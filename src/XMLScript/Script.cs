@@ -11,7 +11,6 @@ using System.Collections.Generic;
 using System.Xml;
 using System.Xml.Serialization;
 using System.Reflection;
-using System.Runtime.Remoting;
 using UnityEngine;
 
 namespace XMLScript
